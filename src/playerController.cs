@@ -90,9 +90,8 @@ public class playerController : MonoBehaviour
     }
 
     void FixedUpdate(){
-        // Any collider within 0.02 units counts as ground; whatIsGround is not passed, so this
-        // includes triggers and the mouse's own colliders.
-        _isGrounded = Physics2D.OverlapCircle(groundCheck.position, .02f);
+        // Only a collider on a whatIsGround layer within 0.02 units counts as ground.
+        _isGrounded = Physics2D.OverlapCircle(groundCheck.position, .02f, whatIsGround);
     }
 
     void ativaFim(){

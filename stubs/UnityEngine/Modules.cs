@@ -28,7 +28,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = -1)
+        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
         {
             foreach (var g in Engine.objects.Where(g => g.activeSelf && (layerMask & 1 << g.layer) != 0))
                 foreach (var c in g.components.OfType<Collider2D>())
