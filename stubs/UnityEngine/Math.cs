@@ -49,7 +49,6 @@ namespace UnityEngine
             t = Math.Clamp(t, 0, 1);
             return new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
         }
-        public override string ToString() => $"RGBA({r:0.00}, {g:0.00}, {b:0.00}, {a:0.00})";
     }
 
     public struct LayerMask

@@ -104,9 +104,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        class Rotina { public string name; public IEnumerator routine; public float until; }
+        class Routine { public string name; public IEnumerator routine; public float until; }
 
-        List<Rotina> rotinas = new();
+        List<Routine> routines = new();
         internal bool started;
         internal bool Runs => !destroyed && gameObject.activeSelf;
         internal bool Live => Runs && started;
@@ -119,29 +119,29 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName)
         {
-            var r = new Rotina { name = methodName, routine = (IEnumerator)Call(methodName) };
-            rotinas.Add(r);
+            var r = new Routine { name = methodName, routine = (IEnumerator)Call(methodName) };
+            routines.Add(r);
             Advance(r);
         }
 
-        public void StopCoroutine(string methodName) => rotinas.RemoveAll(r => r.name == methodName);
+        public void StopCoroutine(string methodName) => routines.RemoveAll(r => r.name == methodName);
 
-        void Advance(Rotina r)
+        void Advance(Routine r)
         {
-            if (!r.routine.MoveNext()) rotinas.Remove(r);
+            if (!r.routine.MoveNext()) routines.Remove(r);
             else r.until = Time.time + (r.routine.Current is WaitForSeconds w ? w.seconds : Time.deltaTime);
         }
 
         internal void Resume()
         {
-            foreach (var r in rotinas.ToList())
-                if (Live && rotinas.Contains(r) && Time.time >= r.until - 1e-4f) Advance(r);
+            foreach (var r in routines.ToList())
+                if (Live && routines.Contains(r) && Time.time >= r.until - 1e-4f) Advance(r);
         }
 
         internal override Component Copy()
         {
             var c = (MonoBehaviour)base.Copy();
-            c.rotinas = new();
+            c.routines = new();
             c.started = false;
             return c;
         }
