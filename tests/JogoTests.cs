@@ -284,7 +284,6 @@ public class JogoTests
         Engine.Run(6.9f);
         Assert.Null(Objeto("gato(Clone)"));
         var gato = GatoChega(1);
-        Assert.NotNull(gato);
         gato.SendMessage("OnTriggerEnter2D", rato.GetComponent<Collider2D>());
         gato.SendMessage("OnBecameInvisible");
         Engine.Run(8);
@@ -295,10 +294,11 @@ public class JogoTests
     public void J13_saida_so_com_100_queijos_e_o_rato_diminui()
     {
         Engine.Run(5.5f);
+        for(int i = 0; i < 99; i++) Toca("OnTriggerEnter2D", "queijo" + i);
         Toca("OnTriggerEnter2D", "ativaFinal");
         Engine.Frame();
         Assert.False(gc.painelSucesso.activeSelf);
-        for(int i = 0; i < 100; i++) Toca("OnTriggerEnter2D", "queijo" + i);
+        Toca("OnTriggerEnter2D", "queijo99");
         Assert.True(gc.finalFaseIniciar);
 
         float x = rato.transform.position.x;
