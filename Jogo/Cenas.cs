@@ -124,6 +124,16 @@ public static class Cenas
         moverCam.limiteCamDireita = Ponto("limiteCamDireita", 180);
     }
 
+    public static GameObject Objeto(string nome) => Engine.objects.Find(o => o.name == nome);
+
+    /// <summary>Presses a button for one frame, as a player's tap would.</summary>
+    public static void Aperta(string botao)
+    {
+        Input.SetButton(botao, true);
+        Engine.Frame();
+        Input.SetButton(botao, false);
+    }
+
     static GameObject Novo(string nome, float x, float y, string tag = "Untagged", bool ativo = true, Vector2? tamanho = null)
     {
         var objeto = new GameObject(nome) { tag = tag };

@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
+using static Cenas;
 
 Cenas.Registrar();
 SceneManager.LoadScene("Menu");
@@ -51,18 +52,9 @@ Mostrar("7 s: o gato chegou em " + Objeto("gato(Clone)").transform.position);
 Navegador().sair();
 Console.WriteLine(Application.quitRequested ? "sair(): Application.Quit, fim." : "sair() não encerrou.");
 
-GameObject Objeto(string nome) => Engine.objects.Find(o => o.name == nome);
-
 SceneNavigator Navegador() => (SceneNavigator)Object.FindObjectOfType(typeof(SceneNavigator));
 
 HashSet<string> Ativos() => Engine.objects.Where(o => o.activeSelf).Select(o => o.name).ToHashSet();
-
-void Aperta(string botao)
-{
-    Input.SetButton(botao, true);
-    Engine.Frame();
-    Input.SetButton(botao, false);
-}
 
 void Mostrar(string momento)
 {

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Cenas;
 
 // The stand-in's scene is global: the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,15 +29,6 @@ public class JogoTests
     }
 
     static T Achar<T>() where T : Object => (T)Object.FindObjectOfType(typeof(T));
-
-    static GameObject Objeto(string nome) => Engine.objects.Find(o => o.name == nome);
-
-    static void Aperta(string botao)
-    {
-        Input.SetButton(botao, true);
-        Engine.Frame();
-        Input.SetButton(botao, false);
-    }
 
     void Toca(string mensagem, string nome)
     {
