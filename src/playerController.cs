@@ -138,10 +138,12 @@ public class playerController : MonoBehaviour
             }
     
         }
-        // The speed doubles on every frame Fire3 is held, and nothing resets it, so the increase
-        // compounds.
-        if(Input.GetButton("Fire3")){
+        // The speed doubles when Fire3 is pressed and goes back when it is released.
+        if(Input.GetButtonDown("Fire3")){
                     velocidadeRato = velocidadeRato * 2;
+                }
+        if(Input.GetButtonUp("Fire3")){
+                    velocidadeRato = velocidadeRato / 2;
                 }
     }
 

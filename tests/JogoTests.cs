@@ -80,7 +80,10 @@ public class JogoTests
         Assert.Equal(0, animator.GetInteger("varIdle"));
         Input.SetButton("Fire3", true);
         Engine.Run(0.04f);
-        Assert.Equal(20, pc.velocidadeRato);
+        Assert.Equal(10, pc.velocidadeRato);
+        Input.SetButton("Fire3", false);
+        Engine.Frame();
+        Assert.Equal(5, pc.velocidadeRato);
     }
 
     [Fact]

@@ -83,17 +83,19 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, float> axes = new();
         static readonly Dictionary<string, int> pressedAt = new();
+        static readonly Dictionary<string, int> releasedAt = new();
 
         public static float GetAxisRaw(string axisName) => axes.GetValueOrDefault(axisName);
         public static bool GetButton(string buttonName) => pressedAt.ContainsKey(buttonName);
         public static bool GetButtonDown(string buttonName) => pressedAt.GetValueOrDefault(buttonName, -1) == Time.frameCount;
+        public static bool GetButtonUp(string buttonName) => releasedAt.GetValueOrDefault(buttonName, -1) == Time.frameCount;
 
         public static void SetAxis(string axisName, float value) => axes[axisName] = value;
 
         public static void SetButton(string buttonName, bool held)
         {
-            if (!held) pressedAt.Remove(buttonName);
-            else pressedAt.TryAdd(buttonName, Time.frameCount);
+            if (held) pressedAt.TryAdd(buttonName, Time.frameCount);
+            else if (pressedAt.Remove(buttonName)) releasedAt[buttonName] = Time.frameCount;
         }
     }
 
