@@ -37,11 +37,11 @@ public class catController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The direction is read from the controller every frame, so a newer spawn that changes
-        // localInstanciar also redirects cats already alive.
-        if(_GameController.localInstanciar == 1){
+        // Each cat keeps the direction of the side it was spawned on, recorded by inverterGato in
+        // Start, so a newer spawn does not redirect cats already alive.
+        if(_isInvertida == false){
             rbCat.velocity = new Vector2(5, rbCat.velocity.y);
-        }else if(_GameController.localInstanciar == 2){
+        }else if(_isInvertida == true){
             rbCat.velocity = new Vector2(-5, rbCat.velocity.y);
         }
     }
