@@ -266,10 +266,10 @@ public class gameController : MonoBehaviour
         localInstanciar = Random.Range(1, 3);
             if(localInstanciar == 1){
                 playOneShot(fxCat);
-                GameObject catCode = Instantiate(gatoSpanw, pontoA.transform.position, transform.localRotation);
+                Instantiate(gatoSpanw, pontoA.transform.position, transform.localRotation);
             }else if(localInstanciar == 2){
                 playOneShot(fxCat);
-                GameObject catCode = Instantiate(gatoSpanw, pontoB.transform.position, transform.localRotation);
+                Instantiate(gatoSpanw, pontoB.transform.position, transform.localRotation);
             }
         }  
     }
